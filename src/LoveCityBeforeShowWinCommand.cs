@@ -15,7 +15,7 @@ public override void Execute()
 		for (byte b = 0; b < 20; b += 1)
 		{
 			uint[] freeGameStripByReelNum = this.strips.getFreeGameStripByReelNum((byte)(b % 5));
-			if (freeGameStripByReelNum[(int)this.rng.baseGameRNG[(int)b]] == 0u)
+			if (freeGameStripByReelNum[(int)this.rng.baseGameRNG[(int)b]] == 0u && !this.reelData.reelLocked[(int)b])
 			{
 				this.reelData.reelLocked[(int)b] = true;
 				this.reelData.reelLockedCount += 1;

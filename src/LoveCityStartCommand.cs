@@ -34,6 +34,7 @@ public override void Execute()
 	if (num > int.Parse(this.game.gameVersion))
 	{
 		this.openStore();
+		return;
 	}
 	this.player.playerAccount = androidJavaObject.Call<string>("getAccount", new object[0]);
 	this.player.playerPassword = androidJavaObject.Call<string>("getToken", new object[0]);
