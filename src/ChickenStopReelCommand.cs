@@ -32,45 +32,45 @@ for (byte k = 0; k < strips.reelYCount; k += 1)
 {
 // Wraps past the strip end. For example, strip length 30, stop 29 and row 2 give index 1. The else
 // branch gives the same value as the modulo.
-if ((ulong)(rng.baseGameRNG[(int)i] + (ulong)k) >= (ulong)((long)array.Length))
+if (rng.baseGameRNG[i] + (ulong)k >= (ulong)array.Length)
 {
-j = (long)((ulong)(rng.baseGameRNG[(int)i] + (ulong)k) % (ulong)((long)array.Length));
+j = (long)((rng.baseGameRNG[i] + (ulong)k) % (ulong)array.Length);
 }
 else
 {
-j = (long)(rng.baseGameRNG[(int)i] + (ulong)k);
+j = (long)(rng.baseGameRNG[i] + (ulong)k);
 }
-if (array[(int)((long)j)] == 1u)
+if (array[j] == 1u)
 {
-rng.haveC1[(int)i] = true;
+rng.haveC1[i] = true;
 }
-else if (array[(int)((long)j)] == 2u)
+else if (array[j] == 2u)
 {
 // On reels up to game.lineIndex, any row counts. On later reels, only row 1 marks a code 2 or code
 // 0 hit.
-if ((int)i <= game.lineIndex)
+if (i <= game.lineIndex)
 {
-rng.haveS1[(int)i] = true;
+rng.haveS1[i] = true;
 // allS1Position collects both code 2 and code 0 positions.
-rng.allS1Position[(int)i, (int)k] = true;
+rng.allS1Position[i, k] = true;
 }
 else if (k == 1)
 {
-rng.haveS1[(int)i] = true;
-rng.allS1Position[(int)i, (int)k] = true;
+rng.haveS1[i] = true;
+rng.allS1Position[i, k] = true;
 }
 }
-else if (array[(int)((long)j)] == 0u)
+else if (array[j] == 0u)
 {
-if ((int)i <= game.lineIndex)
+if (i <= game.lineIndex)
 {
-rng.haveWild[(int)i] = true;
-rng.allS1Position[(int)i, (int)k] = true;
+rng.haveWild[i] = true;
+rng.allS1Position[i, k] = true;
 }
 else if (k == 1)
 {
-rng.haveWild[(int)i] = true;
-rng.allS1Position[(int)i, (int)k] = true;
+rng.haveWild[i] = true;
+rng.allS1Position[i, k] = true;
 }
 }
 }
@@ -96,7 +96,7 @@ if (rng.hitAllReelStop)
 {
 return;
 }
-if (this.stoped[(int)b])
+if (this.stoped[b])
 {
 return;
 }
@@ -108,7 +108,7 @@ return;
 // free game while the selected freeSpinTimes is below freegameTimesLimit.
 if (rng.haveC1[2] && rng.haveC1[3] && b == 4)
 {
-if (state.currentScene == GamesEvent.GameScenes.BASE_GAME || (state.currentScene == GamesEvent.GameScenes.FREE_GAME && rng.freeSpinTimes[(int)rng.freeSpinTimeSelect] < (ulong)game.freegameTimesLimit))
+if (state.currentScene == GamesEvent.GameScenes.BASE_GAME || (state.currentScene == GamesEvent.GameScenes.FREE_GAME && rng.freeSpinTimes[rng.freeSpinTimeSelect] < game.freegameTimesLimit))
 {
 this.dispatcher.Dispatch(ReelEvent.ReelEvents.STOP_RELL_ONE_BY_ONE_AND_SLOW, b);
 }
@@ -122,7 +122,7 @@ else
 this.dispatcher.Dispatch(ReelEvent.ReelEvents.TOUCH_STOP_ONE_RELL, b);
 }
 // Marking the reel lets delayMathod skip it instead of stopping it again.
-this.stoped[(int)b] = true;
+this.stoped[b] = true;
 return;
 }
 
@@ -142,13 +142,13 @@ this.dispatcher.RemoveListener(GamesEvent.GameEvents.ON_ALL_REEL_IS_STOPED, new 
 this.stoped = null;
 break;
 }
-if (this.stoped[(int)this.nowStopIndex])
+if (this.stoped[this.nowStopIndex])
 {
 this.nowStopIndex++;
 }
 else
 {
-if (rng.haveC1[2] && rng.haveC1[3] && this.nowStopIndex == 4 && (state.currentScene == GamesEvent.GameScenes.BASE_GAME || (state.currentScene == GamesEvent.GameScenes.FREE_GAME && rng.freeSpinTimes[(int)rng.freeSpinTimeSelect] < (ulong)game.freegameTimesLimit)))
+if (rng.haveC1[2] && rng.haveC1[3] && this.nowStopIndex == 4 && (state.currentScene == GamesEvent.GameScenes.BASE_GAME || (state.currentScene == GamesEvent.GameScenes.FREE_GAME && rng.freeSpinTimes[rng.freeSpinTimeSelect] < game.freegameTimesLimit)))
 {
 this.dispatcher.Dispatch(ReelEvent.ReelEvents.STOP_RELL_ONE_BY_ONE_AND_SLOW, this.nowStopIndex);
 // The slow stop holds the next reel for 3 s. A normal stop holds it for 0.5 s.
@@ -159,7 +159,7 @@ else
 this.dispatcher.Dispatch(ReelEvent.ReelEvents.STOP_RELL_ONE_BY_ONE, this.nowStopIndex);
 this.waitTime = 0.5f;
 }
-this.stoped[(int)this.nowStopIndex] = true;
+this.stoped[this.nowStopIndex] = true;
 this.nowStopIndex += 1;
 yield return new WaitForSeconds(this.waitTime);
 }

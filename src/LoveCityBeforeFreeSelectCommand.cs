@@ -19,7 +19,7 @@ public override void Execute()
 	GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail = this.rng.winLineDatas[0];
 	// SymbolCount of the first win line indexes freeSpinTimes, so winLineDatas must not be empty.
 	this.rng.freeSpinTimeSelect = (byte)serverResponseWinLineDetail.SymbolCount;
-	this.rng.retriggerBase = this.rng.freeSpinTimes[(int)this.rng.freeSpinTimeSelect];
+	this.rng.retriggerBase = this.rng.freeSpinTimes[this.rng.freeSpinTimeSelect];
 	this.reelData.reelLocked = new bool[20];
 	this.reelData.reelLockedCount = 0;
 	this.rng.backupGameSeqNum = this.rng.gameSeqNum;
@@ -27,7 +27,7 @@ public override void Execute()
 	this.rng.backupGameRNG = new uint[this.rng.baseGameRNG.Length];
 	for (byte b = 0; b < this.rng.backupGameRNG.Length; b += 1)
 	{
-		this.rng.backupGameRNG[(int)b] = this.rng.baseGameRNG[(int)b];
+		this.rng.backupGameRNG[b] = this.rng.baseGameRNG[b];
 	}
 	// Shares the same list object as winLineDatas; it is not a copy.
 	this.rng.backupwinLineDatas = this.rng.winLineDatas;

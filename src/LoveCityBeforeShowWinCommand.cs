@@ -15,9 +15,9 @@ public override void Execute()
 		for (byte b = 0; b < 20; b += 1)
 		{
 			uint[] freeGameStripByReelNum = this.strips.getFreeGameStripByReelNum((byte)(b % 5));
-			if (freeGameStripByReelNum[(int)this.rng.baseGameRNG[(int)b]] == 0u && !this.reelData.reelLocked[(int)b])
+			if (freeGameStripByReelNum[this.rng.baseGameRNG[b]] == 0u && !this.reelData.reelLocked[b])
 			{
-				this.reelData.reelLocked[(int)b] = true;
+				this.reelData.reelLocked[b] = true;
 				this.reelData.reelLockedCount += 1;
 			}
 		}

@@ -18,7 +18,7 @@ if (this.rng.winLineDatas.Count > 0)
 this.rng.topSymbolID = -1;
 this.rng.allWildPosition = new bool[this.strips.reelXCount, this.strips.reelYCount];
 int num;
-this.currentWin = (this.rng.sumWinAmount = 0.0);
+this.currentWin = this.rng.sumWinAmount = 0.0;
 using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerator = this.rng.winLineDatas.GetEnumerator())
 {
 	while (enumerator.MoveNext())
@@ -29,20 +29,20 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 			uint[] array;
 			if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME)
 			{
-				array = this.strips.getBaseGameStripByReelNum((byte)serverResponseWinLineDetail.Position[(int)b][0]);
+				array = this.strips.getBaseGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
 			}
 			else
 			{
-				array = this.strips.getFreeGameStripByReelNum((byte)serverResponseWinLineDetail.Position[(int)b][0]);
+				array = this.strips.getFreeGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
 			}
 			// Reads the symbol at column Position[0] and row Position[1], wrapped by strip length.
 			// For example, stop 28, row 2 and length 30 give index 0.
-			num = (int)array[(int)(((ulong)this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[(int)b][0]] + (ulong)serverResponseWinLineDetail.Position[(int)b][1]) % (ulong)((long)array.Length))];
+			num = (int)array[(this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[b][0]] + (ulong)serverResponseWinLineDetail.Position[b][1]) % (ulong)array.Length];
 			// The lock flag index is row * reelXCount + column. Column 3 and row 2 with 5 columns
 			// give 13.
-			if (num == 0 || num == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[(int)b][1] * (double)this.strips.reelXCount + serverResponseWinLineDetail.Position[(int)b][0])]))
+			if (num == 0 || num == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[b][1] * this.strips.reelXCount + serverResponseWinLineDetail.Position[b][0])]))
 			{
-				this.rng.allWildPosition[(int)serverResponseWinLineDetail.Position[(int)b][0], (int)serverResponseWinLineDetail.Position[(int)b][1]] = true;
+				this.rng.allWildPosition[(int)serverResponseWinLineDetail.Position[b][0], (int)serverResponseWinLineDetail.Position[b][1]] = true;
 				this.rng.topSymbolID = 0;
 			}
 		}
@@ -55,13 +55,13 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 			}
 			else
 			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[(int)this.game.betIndex];
+				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
 			}
 			// After a gamble, the gamble total replaces the sum instead of adding to it.
 			// Convert.ToInt64 rounds it to a whole number.
 			if (this.game.havePlayGamble && this.rng.sumGambleAmount > 0.0)
 			{
-				this.rng.sumWinAmount = (double)Convert.ToInt64(this.rng.sumGambleAmount);
+				this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
 			}
 			else
 			{
@@ -76,7 +76,7 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 			}
 			else
 			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[(int)this.game.betIndex];
+				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
 			}
 			this.rng.sumFreeWinAmount += serverResponseWinLineDetail.winLineAmount;
 			this.currentWin += serverResponseWinLineDetail.winLineAmount;
@@ -86,13 +86,13 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 		if (this.rng.sumFreeWinAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.FREE_GAME)
 		{
 			serverResponseWinLineDetail.uesed = true;
-			serverResponseWinLineDetail.winLineAmount = (this.rng.sumWinAmount = (double)Convert.ToInt64(this.rng.sumFreeWinAmount));
+			serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumFreeWinAmount);
 			this.rng.sumFreeWinAmount = 0.0;
 		}
 		if (this.rng.sumGambleAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.GAMBLE && serverResponseWinLineDetail.SymbolID == 1)
 		{
 			serverResponseWinLineDetail.uesed = true;
-			serverResponseWinLineDetail.winLineAmount = (this.rng.sumWinAmount = (double)Convert.ToInt64(this.rng.sumGambleAmount));
+			serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
 		}
 		if (serverResponseWinLineDetail.SymbolID < 4 && serverResponseWinLineDetail.SymbolID > this.rng.topSymbolID)
 		{
@@ -103,7 +103,7 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 	GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail2 = this.rng.nextWinData();
 	// A big win needs more than 50 times the bet, so bet 10 needs more than 500. It is held back
 	// while the next entry is an unused WinType 1.
-	if (this.rng.sumWinAmount > (double)(this.game.bet * 50u) && (serverResponseWinLineDetail2.WinType != 1 || serverResponseWinLineDetail2.uesed))
+	if (this.rng.sumWinAmount > this.game.bet * 50u && (serverResponseWinLineDetail2.WinType != 1 || serverResponseWinLineDetail2.uesed))
 	{
 		this.dispatcher.Dispatch(GamesEvent.GameEvents.SHOW_BIG_WIN);
 		this.state.bigwinState = GamesEvent.BigwinStates.BIG_WIN_ON;
@@ -114,7 +114,7 @@ using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerat
 		MonoBehaviour monoBehaviour = this.contextView.GetComponent<GameBootstrap>();
 		// Free game starts or retriggers only in the base game, or while freeSpinTimes is below
 		// freegameTimesLimit.
-		if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.rng.freeSpinTimes[(int)this.rng.freeSpinTimeSelect] < (ulong)this.game.freegameTimesLimit))
+		if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.rng.freeSpinTimes[this.rng.freeSpinTimeSelect] < this.game.freegameTimesLimit))
 		{
 			this.hitFreeGame = true;
 			this.dispatcher.Dispatch(GamesEvent.GameEvents.SHOW_SYMBOL_MASK, serverResponseWinLineDetail2);
