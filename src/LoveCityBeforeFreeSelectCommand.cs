@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
@@ -31,21 +30,17 @@ public override void Execute()
 	}
 	// Shares the same list object as winLineDatas; it is not a copy.
 	this.rng.backupwinLineDatas = this.rng.winLineDatas;
-	using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerator = this.rng.backupwinLineDatas.GetEnumerator())
+	foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail2 in this.rng.backupwinLineDatas)
 	{
-		while (enumerator.MoveNext())
+		// Marks leading WinType 1 entries as used and stops at the first WinType 0. Other
+		// types are passed over.
+		if (serverResponseWinLineDetail2.WinType == 1)
 		{
-			GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail2 = enumerator.Current;
-			// Marks leading WinType 1 entries as used and stops at the first WinType 0. Other
-			// types are passed over.
-			if (serverResponseWinLineDetail2.WinType == 1)
-			{
-				serverResponseWinLineDetail2.uesed = true;
-			}
-			else if (serverResponseWinLineDetail2.WinType == 0)
-			{
-				break;
-			}
+			serverResponseWinLineDetail2.uesed = true;
+		}
+		else if (serverResponseWinLineDetail2.WinType == 0)
+		{
+			break;
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 
@@ -19,85 +18,81 @@ this.rng.topSymbolID = -1;
 this.rng.allWildPosition = new bool[this.strips.reelXCount, this.strips.reelYCount];
 int num;
 this.currentWin = this.rng.sumWinAmount = 0.0;
-using (List<GameWebSocketServer.ServerResponseWinLineDetail>.Enumerator enumerator = this.rng.winLineDatas.GetEnumerator())
+foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail in this.rng.winLineDatas)
 {
-	while (enumerator.MoveNext())
+	for (byte b = 0; b < serverResponseWinLineDetail.Position.Count; b += 1)
 	{
-		GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail = enumerator.Current;
-		for (byte b = 0; b < serverResponseWinLineDetail.Position.Count; b += 1)
-		{
-			uint[] array;
-			if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME)
-			{
-				array = this.strips.getBaseGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
-			}
-			else
-			{
-				array = this.strips.getFreeGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
-			}
-			// Reads the symbol at column Position[0] and row Position[1], wrapped by strip length.
-			// For example, stop 28, row 2 and length 30 give index 0.
-			num = (int)array[(this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[b][0]] + (ulong)serverResponseWinLineDetail.Position[b][1]) % (ulong)array.Length];
-			// The lock flag index is row * reelXCount + column. Column 3 and row 2 with 5 columns
-			// give 13.
-			if (num == 0 || num == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[b][1] * this.strips.reelXCount + serverResponseWinLineDetail.Position[b][0])]))
-			{
-				this.rng.allWildPosition[(int)serverResponseWinLineDetail.Position[b][0], (int)serverResponseWinLineDetail.Position[b][1]] = true;
-				this.rng.topSymbolID = 0;
-			}
-		}
+		uint[] array;
 		if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME)
 		{
-			// SymbolID 1 lines pay on game.bet. All others pay on betList[betIndex].
-			if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
-			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
-			}
-			else
-			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
-			}
-			// After a gamble, the gamble total replaces the sum instead of adding to it.
-			// Convert.ToInt64 rounds it to a whole number.
-			if (this.game.havePlayGamble && this.rng.sumGambleAmount > 0.0)
-			{
-				this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
-			}
-			else
-			{
-				this.rng.sumWinAmount += serverResponseWinLineDetail.winLineAmount;
-			}
+			array = this.strips.getBaseGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
 		}
 		else
 		{
-			if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
-			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
-			}
-			else
-			{
-				serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
-			}
-			this.rng.sumFreeWinAmount += serverResponseWinLineDetail.winLineAmount;
-			this.currentWin += serverResponseWinLineDetail.winLineAmount;
+			array = this.strips.getFreeGameStripByReelNum((byte)serverResponseWinLineDetail.Position[b][0]);
 		}
-		// When coming back from free game, the free-game total becomes this line's amount and
-		// sumWinAmount. It is then cleared so it is counted once.
-		if (this.rng.sumFreeWinAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.FREE_GAME)
+		// Reads the symbol at column Position[0] and row Position[1], wrapped by strip length.
+		// For example, stop 28, row 2 and length 30 give index 0.
+		num = (int)array[(this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[b][0]] + (ulong)serverResponseWinLineDetail.Position[b][1]) % (ulong)array.Length];
+		// The lock flag index is row * reelXCount + column. Column 3 and row 2 with 5 columns
+		// give 13.
+		if (num == 0 || num == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[b][1] * this.strips.reelXCount + serverResponseWinLineDetail.Position[b][0])]))
 		{
-			serverResponseWinLineDetail.uesed = true;
-			serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumFreeWinAmount);
-			this.rng.sumFreeWinAmount = 0.0;
+			this.rng.allWildPosition[(int)serverResponseWinLineDetail.Position[b][0], (int)serverResponseWinLineDetail.Position[b][1]] = true;
+			this.rng.topSymbolID = 0;
 		}
-		if (this.rng.sumGambleAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.GAMBLE && serverResponseWinLineDetail.SymbolID == 1)
+	}
+	if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME)
+	{
+		// SymbolID 1 lines pay on game.bet. All others pay on betList[betIndex].
+		if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
 		{
-			serverResponseWinLineDetail.uesed = true;
-			serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
+			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
 		}
-		if (serverResponseWinLineDetail.SymbolID < 4 && serverResponseWinLineDetail.SymbolID > this.rng.topSymbolID)
+		else
 		{
-			this.rng.topSymbolID = serverResponseWinLineDetail.SymbolID;
+			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
 		}
+		// After a gamble, the gamble total replaces the sum instead of adding to it.
+		// Convert.ToInt64 rounds it to a whole number.
+		if (this.game.havePlayGamble && this.rng.sumGambleAmount > 0.0)
+		{
+			this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
+		}
+		else
+		{
+			this.rng.sumWinAmount += serverResponseWinLineDetail.winLineAmount;
+		}
+	}
+	else
+	{
+		if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
+		{
+			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
+		}
+		else
+		{
+			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.betList[this.game.betIndex];
+		}
+		this.rng.sumFreeWinAmount += serverResponseWinLineDetail.winLineAmount;
+		this.currentWin += serverResponseWinLineDetail.winLineAmount;
+	}
+	// When coming back from free game, the free-game total becomes this line's amount and
+	// sumWinAmount. It is then cleared so it is counted once.
+	if (this.rng.sumFreeWinAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.FREE_GAME)
+	{
+		serverResponseWinLineDetail.uesed = true;
+		serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumFreeWinAmount);
+		this.rng.sumFreeWinAmount = 0.0;
+	}
+	if (this.rng.sumGambleAmount > 0.0 && this.state.currentScene == GamesEvent.GameScenes.BASE_GAME && this.state.lastScene == GamesEvent.GameScenes.GAMBLE && serverResponseWinLineDetail.SymbolID == 1)
+	{
+		serverResponseWinLineDetail.uesed = true;
+		serverResponseWinLineDetail.winLineAmount = this.rng.sumWinAmount = Convert.ToInt64(this.rng.sumGambleAmount);
+	}
+	if (serverResponseWinLineDetail.SymbolID < 4 && serverResponseWinLineDetail.SymbolID > this.rng.topSymbolID)
+	{
+		this.rng.topSymbolID = serverResponseWinLineDetail.SymbolID;
 	}
 }
 	GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail2 = this.rng.nextWinData();
