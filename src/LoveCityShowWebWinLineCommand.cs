@@ -16,7 +16,6 @@ if (this.rng.winLineDatas.Count > 0)
 // Starts at -1 so that any symbol below 4 raises it.
 this.rng.topSymbolID = -1;
 this.rng.allWildPosition = new bool[this.strips.reelXCount, this.strips.reelYCount];
-int num;
 this.currentWin = this.rng.sumWinAmount = 0.0;
 foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDetail in this.rng.winLineDatas)
 {
@@ -33,10 +32,10 @@ foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDe
 		}
 		// Reads the symbol at column Position[0] and row Position[1], wrapped by strip length.
 		// For example, stop 28, row 2 and length 30 give index 0.
-		num = (int)array[(this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[b][0]] + (ulong)serverResponseWinLineDetail.Position[b][1]) % (ulong)array.Length];
+		int symbol = (int)array[(this.rng.baseGameRNG[(int)serverResponseWinLineDetail.Position[b][0]] + (ulong)serverResponseWinLineDetail.Position[b][1]) % (ulong)array.Length];
 		// The lock flag index is row * reelXCount + column. Column 3 and row 2 with 5 columns
 		// give 13.
-		if (num == 0 || num == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[b][1] * this.strips.reelXCount + serverResponseWinLineDetail.Position[b][0])]))
+		if (symbol == 0 || symbol == 1 || (this.state.currentScene == GamesEvent.GameScenes.FREE_GAME && this.reelData.reelLocked[(int)(serverResponseWinLineDetail.Position[b][1] * this.strips.reelXCount + serverResponseWinLineDetail.Position[b][0])]))
 		{
 			this.rng.allWildPosition[(int)serverResponseWinLineDetail.Position[b][0], (int)serverResponseWinLineDetail.Position[b][1]] = true;
 			this.rng.topSymbolID = 0;

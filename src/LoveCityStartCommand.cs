@@ -27,11 +27,11 @@ public override void Execute()
 	AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
 	// int.Parse throws if "ver" is missing or not numeric. A launcher version above gameVersion
 	// opens the store and quits.
-	int num = int.Parse(androidJavaObject.Call<string>("getParmeterByKey", new object[]
+	int launcherVersion = int.Parse(androidJavaObject.Call<string>("getParmeterByKey", new object[]
 	{
 		"ver"
 	}));
-	if (num > int.Parse(this.game.gameVersion))
+	if (launcherVersion > int.Parse(this.game.gameVersion))
 	{
 		this.openStore();
 		return;
@@ -48,9 +48,9 @@ public override void Execute()
 		"direction"
 	});
 	this.game.language = androidJavaObject.Call<string>("getLanguage", new object[0]);
-	string str = androidJavaObject.Call<string>("getServerIp", new object[0]);
-	string str2 = androidJavaObject.Call<string>("getServerPort", new object[0]);
-	string str3 = str + ":" + str2;
+	string serverIp = androidJavaObject.Call<string>("getServerIp", new object[0]);
+	string serverPort = androidJavaObject.Call<string>("getServerPort", new object[0]);
+	string serverAddress = serverIp + ":" + serverPort;
 	// "left" selects LandscapeLeft and any other value selects LandscapeRight. AutoRotation with
 	// portrait disabled then lets the device turn between the two landscapes.
 	if (this.player.playerScreenDirection == "left")
@@ -66,8 +66,8 @@ public override void Execute()
 	Screen.autorotateToLandscapeRight = true;
 	Screen.autorotateToPortrait = false;
 	Screen.autorotateToPortraitUpsideDown = false;
-	string url = "ws://" + str3;
-	this.dispatcher.Dispatch(SystemEvent.SystemEvents.INIT_LOG, "web connect(" + str3 + ")");
+	string url = "ws://" + serverAddress;
+	this.dispatcher.Dispatch(SystemEvent.SystemEvents.INIT_LOG, "web connect(" + serverAddress + ")");
 	this.ws.connect(url);
 	// Recovery data is requested only after the connect call.
 	if (this.recoveryState.needRecovery)
