@@ -44,7 +44,7 @@ foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDe
 	if (this.state.currentScene == GamesEvent.GameScenes.BASE_GAME)
 	{
 		// SymbolID 1 lines pay on game.bet. All others pay on betList[betIndex].
-		if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
+		if (serverResponseWinLineDetail.SymbolID == 1)
 		{
 			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
 		}
@@ -65,7 +65,7 @@ foreach (GameWebSocketServer.ServerResponseWinLineDetail serverResponseWinLineDe
 	}
 	else
 	{
-		if (serverResponseWinLineDetail.SymbolID == 1 || serverResponseWinLineDetail.SymbolID == 1)
+		if (serverResponseWinLineDetail.SymbolID == 1)
 		{
 			serverResponseWinLineDetail.winLineAmount = serverResponseWinLineDetail.WinCredit * serverResponseWinLineDetail.Multiply * this.game.bet;
 		}
