@@ -123,7 +123,6 @@ this.dispatcher.Dispatch(ReelEvent.ReelEvents.TOUCH_STOP_ONE_RELL, b);
 }
 // Marking the reel lets delayMathod skip it instead of stopping it again.
 this.stoped[b] = true;
-return;
 }
 
 protected IEnumerator delayMathod()
@@ -169,6 +168,5 @@ if (!this.looping)
 this.dispatcher.RemoveListener(ButtonEvent.ButtonEvents.ON_REEL_TOUCH, new EventCallback(this.onReelTouch));
 this.dispatcher.RemoveListener(GamesEvent.GameEvents.ON_ALL_REEL_IS_STOPED, new EmptyCallback(this.allReelStoped));
 }
-yield break;
 }
 }

@@ -192,7 +192,6 @@ if (this.state.currentState != GamesEvent.GameStates.LOCK)
 		this.dispatcher.Dispatch(GamesEvent.GameEvents.FREE_RETRIGGER);
 	}
 }
-yield break;
 }
 
 }
